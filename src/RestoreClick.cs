@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RestoreClick : MonoBehaviour
+{
+	private void OnClick()
+	{
+		Debug.Log("RestoreClick OnClick");
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Follows the screen region between two world anchors seen by sourceCamera.
+/// </summary>
+[AddComponentMenu("NGUI/UI/Viewport Camera")]
+[ExecuteInEditMode]
+[RequireComponent(typeof(Camera))]
+public class UIViewport : MonoBehaviour
+{
+	public Camera sourceCamera;
+	public Transform topLeft;
+	public Transform bottomRight;
+	public float fullSize = 1f;
+
+	Camera mCam;
+
+	void Start ()
+	{
+		mCam = GetComponent<Camera>();
+		if (sourceCamera == null) sourceCamera = Camera.main;
+	}
+
+	void LateUpdate ()
+	{
+		if (topLeft != null && bottomRight != null)
+		{
+			if (topLeft.gameObject.activeInHierarchy)
+			{
+				Vector3 tl = sourceCamera.WorldToScreenPoint(topLeft.position);
+				Vector3 br = sourceCamera.WorldToScreenPoint(bottomRight.position);
+
+				// Screen y grows upward, so the bottom-right point gives the bottom edge; dividing
+				// by screen size yields a 0..1 viewport rect.
+				Rect rect = new Rect(tl.x / Screen.width, br.y / Screen.height,
+					(br.x - tl.x) / Screen.width, (tl.y - br.y) / Screen.height);
+
+				float size = fullSize * rect.height;
+
+				if (rect != mCam.rect) mCam.rect = rect;
+				if (mCam.orthographicSize != size) mCam.orthographicSize = size;
+				mCam.enabled = true;
+			}
+			else mCam.enabled = false;
+		}
+	}
+}
