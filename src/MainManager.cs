@@ -33,6 +33,7 @@ public class MainManager : MonoBehaviour
 	public enum GameState
 	{
 		Menu,
+		Intro = Menu,
 		
 		ChooseTeam,	
 		
@@ -1163,10 +1164,10 @@ public class MainManager : MonoBehaviour
 			Types.Team tmp_team1 = null;
 			Types.Team tmp_team2 = null;
 			
-			if (Matches[i].team1_goal > Matches[i].team2_goal) tmp_team1 = Matches[i].team1;
+			if (Matches[i].team1_goal >= Matches[i].team2_goal) tmp_team1 = Matches[i].team1;
 			else tmp_team1 = Matches[i].team2;
 			
-			if (Matches[i + 1].team1_goal > Matches[i + 1].team2_goal) tmp_team2 = Matches[i + 1].team1;
+			if (Matches[i + 1].team1_goal >= Matches[i + 1].team2_goal) tmp_team2 = Matches[i + 1].team1;
 			else tmp_team2 = Matches[i + 1].team2;
 			
 			tmp_Matches[tmp_index] = new Types.Match(0, tmp_team1, tmp_team2);
@@ -1191,10 +1192,10 @@ public class MainManager : MonoBehaviour
 			Types.Team tmp_team1 = null;
 			Types.Team tmp_team2 = null;
 			
-			if (Matches[i].team1_goal > Matches[i].team2_goal) tmp_team1 = Matches[i].team1;
+			if (Matches[i].team1_goal >= Matches[i].team2_goal) tmp_team1 = Matches[i].team1;
 			else tmp_team1 = Matches[i].team2;
 			
-			if (Matches[i + 1].team1_goal > Matches[i + 1].team2_goal) tmp_team2 = Matches[i + 1].team1;
+			if (Matches[i + 1].team1_goal >= Matches[i + 1].team2_goal) tmp_team2 = Matches[i + 1].team1;
 			else tmp_team2 = Matches[i + 1].team2;
 			
 			tmp_Matches[tmp_index] = new Types.Match(0, tmp_team1, tmp_team2);
@@ -1216,10 +1217,10 @@ public class MainManager : MonoBehaviour
 		Types.Team tmp_team1 = null;
 		Types.Team tmp_team2 = null;
 		
-		if (Matches[0].team1_goal > Matches[0].team2_goal) tmp_team1 = Matches[0].team1;
+		if (Matches[0].team1_goal >= Matches[0].team2_goal) tmp_team1 = Matches[0].team1;
 		else tmp_team1 = Matches[0].team2;
 		
-		if (Matches[1].team1_goal > Matches[1].team2_goal) tmp_team2 = Matches[1].team1;
+		if (Matches[1].team1_goal >= Matches[1].team2_goal) tmp_team2 = Matches[1].team1;
 		else tmp_team2 = Matches[1].team2;
 		
 		tmp_Matches = new Types.Match(0, tmp_team1, tmp_team2);
