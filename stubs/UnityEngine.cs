@@ -234,18 +234,14 @@ namespace UnityEngine
 			return GameObject.all.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		}
 
-		// One frame: network messages, Start, Update, due Invokes, coroutines, LateUpdate, then a
-		// pending scene load.
+		// One frame: network messages, Start, Update, due Invokes, coroutines, LateUpdate, a pending
+		// scene load, then Start for what became active.
 		public static void Frame(float seconds)
 		{
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			NetworkClient.Pump();
-			foreach (MonoBehaviour mb in Behaviours())
-			{
-				Wake(mb);
-				if (Live(mb) && !mb.bStarted) { mb.bStarted = true; Call(mb, "Start"); }
-			}
+			StartAll();
 			foreach (MonoBehaviour mb in Behaviours()) if (Live(mb) && mb.bStarted) Call(mb, "Update");
 			foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToList())
 			{
@@ -256,6 +252,18 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Behaviours()) if (Live(mb) && mb.bStarted) Call(mb, "LateUpdate");
 			Input.EndFrame();
 			SceneManager.FinishLoad();
+			StartAll();
+		}
+
+		// Start for each active component that has not had it, so that all is started before the
+		// host's next command.
+		static void StartAll()
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				Wake(mb);
+				if (Live(mb) && !mb.bStarted) { mb.bStarted = true; Call(mb, "Start"); }
+			}
 		}
 
 		// Ends a run as the game closing would: every object, timer and connection goes, and
