@@ -79,7 +79,7 @@ public class FB_Result
 
 public class FB_UserInfo
 {
-	public string Id, Name, FirstName, LastName, UserName, ProfileUrl, Email, Locale, Location, Gender, AgeRange, PictureUrl;
+	public string Id = "", Name = "", FirstName = "", LastName = "", UserName = "", ProfileUrl = "", Email = "", Locale = "", Location = "", Gender = "", AgeRange = "", PictureUrl = "";
 	public DateTime Birthday;
 }
 

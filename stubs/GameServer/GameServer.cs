@@ -137,6 +137,7 @@ public class GameServer
 			}
 			if (user == null && msg.msgType == Networking_msgType.Login) break;
 		}
+		conn.Disconnect();
 		lock (users)
 		{
 			if (user == null) return;
@@ -144,7 +145,6 @@ public class GameServer
 			if (user.rival != null) QuitMatch(user);
 			user.conn = null;
 		}
-		conn.Disconnect();
 	}
 
 	// The user behind the connection, once logged in.
