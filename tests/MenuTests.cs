@@ -32,6 +32,8 @@ public class MenuTests
 			Assert.Null(play.Find("btn_restore"));
 			Assert.True(play.Main.m_MusicSource.isPlaying);
 
+			play.Run("look");
+			Assert.Contains("btn_start: start_Japanese", play.Log);
 			play.Run("click Nothing");
 			play.Run("dance");
 			Assert.Contains("No active object: click Nothing", play.Log);
