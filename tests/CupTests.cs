@@ -14,6 +14,20 @@ public class CupTests
 		group.team1 = teams[0]; group.team2 = teams[1]; group.team3 = teams[2]; group.team4 = teams[3];
 	}
 
+	// The group matches over, with the player's team at the given place: the next play draws the
+	// round of 16.
+	static MainManager AfterTheGroups(Play play, int place)
+	{
+		MainManager m = play.Main;
+		play.Run("click btn_start");
+		play.Run("click Team1");
+		PlaceInGroup(m, place);
+		m.bPlayMatch = false;
+		m.m_GameState = MainManager.GameState.Round16;
+		m.bShowResults = false;
+		return m;
+	}
+
 	[Fact]
 	public void ASwipedMatchIsScoredIntoTheGroupTable()
 	{
@@ -92,13 +106,7 @@ public class CupTests
 	{
 		using (Play play = new Play())
 		{
-			MainManager m = play.Main;
-			play.Run("click btn_start");
-			play.Run("click Team1");
-			PlaceInGroup(m, 0);
-			m.bPlayMatch = false;
-			m.m_GameState = MainManager.GameState.Round16;
-			m.bShowResults = false;
+			MainManager m = AfterTheGroups(play, 0);
 			play.Run("click btn_play");
 			Assert.Equal("ROUND OF 16", play.Label("Label - Group"));
 
@@ -146,13 +154,7 @@ public class CupTests
 			Assert.NotNull(play.Find("btn_start"));
 
 			play.Restart();
-			m = play.Main;
-			play.Run("click btn_start");
-			play.Run("click Team1");
-			PlaceInGroup(m, 3);
-			m.bPlayMatch = false;
-			m.m_GameState = MainManager.GameState.Round16;
-			m.bShowResults = false;
+			m = AfterTheGroups(play, 3);
 			play.Run("click btn_play");
 			Assert.Equal("YOU LOST", play.Label("Label - End Result"));
 			Assert.Equal("BEST SCORE: 1520", play.Label("Label - Best Score"));

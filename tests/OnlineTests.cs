@@ -9,11 +9,17 @@ public class OnlineTests
 {
 	static bool Shown(Component panel) { return panel.gameObject.activeInHierarchy; }
 
-	static void GuestToLobby(Play play)
+	// The online button, then a login from the login panel.
+	static void LogIn(Play play, string call)
 	{
 		play.Run("click btn_online");
 		play.Until(() => Shown(play.Online.m_Login), "the login panel");
-		play.Run("call OnlineManager OnGuestLogin");
+		play.Run("call OnlineManager " + call);
+	}
+
+	static void GuestToLobby(Play play)
+	{
+		LogIn(play, "OnGuestLogin");
 		play.Until(() => Shown(play.Online.m_Character), "the character setup");
 		play.Run("call OnlineManager OnBodyNext");
 		play.Run("call OnlineManager OnPlayerDone");
@@ -172,9 +178,7 @@ public class OnlineTests
 			Environment.SetEnvironmentVariable("GAME_VERSION", "0.9");
 			try
 			{
-				play.Run("click btn_online");
-				play.Until(() => Shown(play.Online.m_Login), "the login panel");
-				play.Run("call OnlineManager OnGuestLogin");
+				LogIn(play, "OnGuestLogin");
 				play.Until(() => Shown(play.Online.m_UpdateError), "the update panel");
 				play.Run("call OnlineManager DoUpdate");
 				Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.selleria.OnlineFreekickChallenge", play.Log);
@@ -200,9 +204,7 @@ public class OnlineTests
 			Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", "42|Ann Lee");
 			try
 			{
-				play.Run("click btn_online");
-				play.Until(() => Shown(play.Online.m_Login), "the login panel");
-				play.Run("call OnlineManager OnFacebookLogin");
+				LogIn(play, "OnFacebookLogin");
 				play.Until(() => Shown(play.Online.m_Character), "the character setup");
 				play.Run("call OnlineManager OnPlayerDone");
 				play.Until(() => Shown(play.Online.m_Rank), "the lobby");
@@ -225,9 +227,7 @@ public class OnlineTests
 			}
 			Environment.SetEnvironmentVariable("GAME_PREFS", Path.GetTempFileName());
 			play.Restart();
-			play.Run("click btn_online");
-			play.Until(() => Shown(play.Online.m_Login), "the login panel");
-			play.Run("call OnlineManager OnFacebookLogin");
+			LogIn(play, "OnFacebookLogin");
 			play.Until(() => Shown(play.Online.m_FacebookError), "the Facebook error");
 		}
 	}
