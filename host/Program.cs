@@ -32,7 +32,19 @@ public static class Program
 			double now = clock.Elapsed.TotalSeconds;
 			EngineLoop.Frame((float)(now - last));
 			last = now;
-			if (now >= fWaitUntil && commands.TryTake(out string command) && !Run(command)) return;
+			if (now < fWaitUntil || !commands.TryTake(out string command)) continue;
+			try
+			{
+				if (!Run(command)) return;
+			}
+			catch (FormatException)
+			{
+				Console.WriteLine("Bad numbers: " + command);
+			}
+			catch (IndexOutOfRangeException)
+			{
+				Console.WriteLine("Too few numbers: " + command);
+			}
 		}
 	}
 
@@ -62,9 +74,10 @@ public static class Program
 				return true;
 			case "swipe":
 				float[] p = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
-				Input.Press(new Vector3(p[0], p[1], 0f));
+				Vector3 from = new Vector3(p[0], p[1], 0f), to = new Vector3(p[2], p[3], 0f);
+				Input.Press(from);
 				EngineLoop.Frame(0.02f);
-				Input.Release(new Vector3(p[2], p[3], 0f));
+				Input.Release(to);
 				return true;
 			case "wait":
 				fWaitUntil = (float)clock.Elapsed.TotalSeconds + float.Parse(words[1], CultureInfo.InvariantCulture);

@@ -192,7 +192,7 @@ namespace UnityEngine.Networking
 			{
 				while (clients.Contains(client) && client.queue.TryDequeue(out NetworkMessage msg))
 				{
-					if (client.handlers.TryGetValue(msg.msgType, out NetworkMessageDelegate handler)) handler(msg);
+					if (client.handlers.TryGetValue(msg.msgType, out NetworkMessageDelegate handler)) EngineLoop.Guard("the handler of message " + msg.msgType, () => handler(msg));
 					else Debug.Log("No handler for message " + msg.msgType + ": dropped");
 				}
 			}

@@ -169,7 +169,9 @@ namespace UnityEngine
 				if (!owner) { routines.Remove(this); return; }
 				if (!owner.gameObject.activeInHierarchy) return;
 				if (wait is WWW www && !www.isDone || wait is AsyncOperation op && !op.isDone) return;
-				if (!routine.MoveNext()) { routines.Remove(this); return; }
+				bool bMore = false;
+				Guard("a coroutine of " + owner.name, () => bMore = routine.MoveNext());
+				if (!bMore) { routines.Remove(this); return; }
 				wait = routine.Current;
 			}
 		}
@@ -217,15 +219,24 @@ namespace UnityEngine
 					m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				methods[(type, method)] = m;
 			}
-			if (m == null) return;
-			try
+			if (m != null) Guard(type.Name + "." + method, () =>
 			{
 				if (m.Invoke(target, null) is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
-			}
-			catch (TargetInvocationException e)
+			});
+		}
+
+		// As in Unity, an exception in a script is logged and the game goes on.
+		internal static void Guard(string what, Action action)
+		{
+			try
 			{
-				Debug.Log("Exception in " + type.Name + "." + method + ": " + e.InnerException);
-				Errors.Add(e.InnerException);
+				action();
+			}
+			catch (Exception e)
+			{
+				Exception inner = e is TargetInvocationException ? e.InnerException : e;
+				Debug.Log("Exception in " + what + ": " + inner);
+				Errors.Add(inner);
 			}
 		}
 
