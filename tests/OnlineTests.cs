@@ -51,6 +51,12 @@ public class OnlineTests
 			Assert.Equal("Guest_1", play.Online.m_MyNameText.text);
 			Assert.Equal("23", play.Net.strMyCharacter);
 			Assert.DoesNotContain("OnGuestLogin", play.Log.Substring(mark));
+			play.Run("call OnlineManager OnChangeCharacter");
+			play.Until(() => Shown(play.Online.m_Character), "the character setup");
+			play.Run("call OnlineManager OnBodyNext");
+			play.Run("call OnlineManager OnPlayerDone");
+			play.Until(() => Shown(play.Online.m_Rank), "the lobby");
+			Assert.Equal("0", play.Net.strMyCharacter);
 
 			Environment.SetEnvironmentVariable("GAME_PREFS", Path.GetTempFileName());
 			play.Restart();
