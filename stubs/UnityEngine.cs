@@ -185,7 +185,7 @@ namespace UnityEngine
 		public static readonly List<Exception> Errors = new List<Exception>();
 
 		// While a scene is built, Awake waits until all of its objects and their values are set.
-		public static void Build(Action builder)
+		internal static void Build(Action builder)
 		{
 			toWake = new List<MonoBehaviour>();
 			builder();
@@ -496,8 +496,6 @@ namespace UnityEngine
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	public class ExecuteInEditMode : Attribute { }
 	public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-
-	public class WaitForEndOfFrame { }
 
 	public class AsyncOperation
 	{
