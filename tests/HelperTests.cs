@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Networking;
 using Xunit;
 
 public class HelperTests

@@ -5,7 +5,6 @@
 // Application.version), SERVER_NAME ("gameserver") and SERVER_COUNTRY ("US").
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
