@@ -162,7 +162,6 @@ public class GameController : MonoBehaviour
 		}
 		else if (bComputerRival)
 		{
-			PlaceKeeper(Random.Range(-GOAL_HALF_WIDTH, GOAL_HALF_WIDTH));
 			Launch(false, new Vector3(Random.Range(-5f, 5f), Random.Range(0f, 3f), 0f));
 		}
 		else
@@ -284,7 +283,7 @@ public class GameController : MonoBehaviour
 	}
 	
 	
-	public static bool IsGoal(Vector3 ball, float keeper_x)
+	static bool IsGoal(Vector3 ball, float keeper_x)
 	{
 		return ball.x > -GOAL_HALF_WIDTH && ball.x < GOAL_HALF_WIDTH && ball.y >= 0f && ball.y < GOAL_HEIGHT
 			&& (ball.x - keeper_x > KEEPER_REACH || keeper_x - ball.x > KEEPER_REACH);

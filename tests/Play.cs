@@ -29,7 +29,6 @@ public sealed class Play : IDisposable
 		Start();
 	}
 
-	public string Prefs { get { return Environment.GetEnvironmentVariable("GAME_PREFS"); } }
 	public string Log { get { return m_Log.ToString(); } }
 	public MainManager Main { get { return MainManager.Instance; } }
 	public OnlineManager Online { get { return Main.m_OnlineManager; } }
