@@ -400,7 +400,7 @@ public class NetworkingManager : MonoBehaviour
         strAdv=string.Empty;
 
         strTopList=string.Empty;
-        m_NetworkClient.Disconnect();
+        if (m_NetworkClient!=null) m_NetworkClient.Disconnect();
     }
 
     // NetworkingManager DoLogin

@@ -197,6 +197,9 @@ public class OnlineTests
 			play.Run("click btn_online");
 			play.Until(() => Shown(play.Online.m_ServerError), "the server error");
 			Assert.False(Shown(play.Online.m_Login));
+			play.Run("call OnlineManager OnButtonBack");
+			play.Until(() => play.Main.m_MenuScene.activeSelf, "the title menu");
+			Assert.True(play.Find("btn_online").activeInHierarchy);
 		}
 	}
 
