@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using UnityEngine.Networking;
 
 /// <summary>
@@ -46,8 +45,8 @@ public class GameController : MonoBehaviour
 	private bool bMyKick;
 	private Vector3 m_vTarget;
 	private float fFlightTime;
-	private List<string> m_PosRot = new List<string>();
-	private List<string> m_Speed = new List<string>();
+	private string strBallRecordPosRot, strBallRecordSpeed;
+	private int iBallFrames;
 	
 	private string[] m_ReplayFrames;
 	private int iReplayFrame;
@@ -199,8 +198,8 @@ public class GameController : MonoBehaviour
 		m_vTarget = target;
 		fFlightTime = 0f;
 		m_Ball.position = new Vector3(0f, 0f, -KICK_DISTANCE);
-		m_PosRot.Clear();
-		m_Speed.Clear();
+		strBallRecordPosRot = strBallRecordSpeed = "";
+		iBallFrames = 0;
 	}
 	
 	
@@ -221,8 +220,10 @@ public class GameController : MonoBehaviour
 		
 		Vector3 p = m_Ball.position;
 		Quaternion q = m_Ball.rotation;
-		m_PosRot.Add(string.Join(",", new float[] { p.x, p.y, p.z, q.x, q.y, q.z, q.w }.Select(f => f.ToString("R", CultureInfo.InvariantCulture))));
-		m_Speed.Add(((p - last).magnitude / Time.deltaTime).ToString("R", CultureInfo.InvariantCulture));
+		string strSeparator = iBallFrames == 0 ? "" : ";";
+		strBallRecordPosRot += strSeparator + Record(p.x) + "," + Record(p.y) + "," + Record(p.z) + "," + Record(q.x) + "," + Record(q.y) + "," + Record(q.z) + "," + Record(q.w);
+		strBallRecordSpeed += strSeparator + Record((p - last).magnitude / Time.deltaTime);
+		iBallFrames++;
 		
 		if (t < 1f) return;
 		
@@ -231,15 +232,21 @@ public class GameController : MonoBehaviour
 		{
 			MessageBase_SendShoot msg = new MessageBase_SendShoot();
 			msg.rival_unique_id = NetworkingManager.Instance.strRivalUniqueId;
-			msg.strBallRecordPosRot = string.Join(";", m_PosRot);
-			msg.strBallRecordSpeed = string.Join(";", m_Speed);
+			msg.strBallRecordPosRot = strBallRecordPosRot;
+			msg.strBallRecordSpeed = strBallRecordSpeed;
 			msg.goalkeeper_x = goalkeeper_x;
 			msg.iIndex = iMyKicks;
-			msg.iCount = m_PosRot.Count;
+			msg.iCount = iBallFrames;
 			msg.iTotal = KICK_COUNT;
 			NetworkingManager.Instance.m_NetworkClient.Send(Networking_msgType.SendShoot, msg);
 		}
 		Scored(bMyKick, p);
+	}
+	
+	
+	static string Record(float value)
+	{
+		return value.ToString("R", CultureInfo.InvariantCulture);
 	}
 	
 	
@@ -257,7 +264,11 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	void TakeRivalShot()
 	{
-		MessageBase_SendShoot shot = m_RivalShots.Find(s => s.iIndex == iRivalKicks);
+		MessageBase_SendShoot shot = null;
+		for (int i = 0; i < m_RivalShots.Count; i++)
+		{
+			if (m_RivalShots[i].iIndex == iRivalKicks) shot = m_RivalShots[i];
+		}
 		if (shot == null) return;
 		
 		m_RivalShots.Remove(shot);
@@ -271,7 +282,12 @@ public class GameController : MonoBehaviour
 	{
 		if (Time.deltaTime == 0f) return;
 		
-		float[] f = m_ReplayFrames[iReplayFrame].Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+		string[] parts = m_ReplayFrames[iReplayFrame].Split(',');
+		float[] f = new float[parts.Length];
+		for (int i = 0; i < parts.Length; i++)
+		{
+			f[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+		}
 		m_Ball.position = new Vector3(f[0], f[1], f[2]);
 		m_Ball.rotation = new Quaternion(f[3], f[4], f[5], f[6]);
 		
@@ -317,6 +333,13 @@ public class GameController : MonoBehaviour
 		bEnd = true;
 		Debug.Log("Match over: " + iMyGoals + " - " + iRivalGoals);
 		
+		// The result can't be paused, and time runs again for the Invokes that follow it.
+		Time.timeScale = 1f;
+		m_MainManager.m_Black.SetActive(false);
+		m_MainManager.btnPlay.SetActive(false);
+		m_MainManager.btnPause.SetActive(false);
+		m_MainManager.m_TutorialPopup.SetActive(false);
+		
 		if (!bOnline)
 		{
 			m_MainManager.m_MyMatch.team1_goal = iMyGoals;
@@ -334,10 +357,20 @@ public class GameController : MonoBehaviour
 			else NetworkingManager.Instance.DoSaveMatch(iMyGoals, iRivalGoals);
 			m_MainManager.ShowFullAd();
 			
-			// The SaveMatch answer updates the lobby through UpdateLobby.
+			// The SaveMatch answer updates the lobby through UpdateLobby. GoGame stopped the music.
 			m_MainManager.m_GameScene.SetActive(false);
 			m_MainManager.m_OnlineScene.SetActive(true);
-			m_MainManager.m_OnlineManager.ShowLobby();
+			m_MainManager.CheckSound();
+			if (NetworkingManager.Instance.bServerDown)
+			{
+				// ShowServerError holds the panel back while the state is Game.
+				m_MainManager.m_OnlineManager.m_OnlineState = OnlineManager.OnlineState.Lobby;
+				m_MainManager.m_OnlineManager.ShowServerError();
+			}
+			else
+			{
+				m_MainManager.m_OnlineManager.ShowLobby();
+			}
 		}
 	}
 }

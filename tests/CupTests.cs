@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -45,6 +46,8 @@ public class CupTests
 			Assert.Equal("Brazil", play.Label("Label - Name1"));
 			Assert.Equal("5 - " + game.iRivalGoals, play.Label("Label - Result"));
 			Assert.Equal(5, m.m_MyMatch.team1_goal);
+			play.Run("click btn_pause");
+			Assert.Equal(1f, Time.timeScale);
 
 			play.Run("click btn_next");
 			play.Frames(2);
@@ -59,11 +62,13 @@ public class CupTests
 			play.Run("click btn_play");
 			Assert.Equal(2, m.iMatchIndex);
 			Assert.Equal("NEXT MATCHES", play.Label("Label - Next"));
+			play.Run("click btn_play");
+			play.Until(() => m.m_GameScene.activeSelf, "the next match");
 		}
 	}
 
 	[Fact]
-	public void TheTutorialAndThePauseHoldTheBall()
+	public void TheTutorialAndThePauseHoldTheBallAndTheKeeperSavesAKickAtHim()
 	{
 		using (Play play = new Play())
 		{
@@ -82,7 +87,7 @@ public class CupTests
 			play.Run("click btn_hide");
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
-			play.Run("swipe 640 100 900 300");
+			play.Run("swipe 640 100 " + (640 + game.goalkeeper_x / 12 * 1280).ToString(CultureInfo.InvariantCulture) + " 220");
 			play.Frames(2);
 			play.Run("click btn_pause");
 			Assert.NotNull(play.Find("black"));
@@ -98,6 +103,7 @@ public class CupTests
 			play.Frames(30);
 			Assert.Equal(1, game.iMyKicks);
 			Assert.NotEqual(held, game.m_Ball.position);
+			Assert.Equal(0, game.iMyGoals);
 		}
 	}
 

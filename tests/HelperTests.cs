@@ -25,31 +25,21 @@ public class HelperTests
 	}
 
 	[Fact]
-	public void MovesCommandsAndShotsReachTheRivalInTheirOwnOrder()
+	public void MovesAndCommandsReachTheRivalInTheirOwnOrder()
 	{
 		using (new Server())
 		using (Play play = new Play())
 		{
 			Peer one = new Peer(play, "one"), two = new Peer(play, "two");
-			one.client.Send(Networking_msgType.StartMatch, new MessageBase_StartMatch { unique_id = "one", room_id = 1 });
-			two.client.Send(Networking_msgType.StartMatch, new MessageBase_StartMatch { unique_id = "two", room_id = 1 });
-			MessageBase_StartMatch start = one.Read<MessageBase_StartMatch>(Networking_msgType.StartMatch), other = two.Read<MessageBase_StartMatch>(Networking_msgType.StartMatch);
-			Assert.Equal(new object[] { "two", "3", "US", 2 }, new object[] { start.rival_unique_id, start.rival_char_data, start.rival_country, start.rival_rank });
-			Assert.Equal(start.match_unique_id, other.match_unique_id);
-			Assert.NotEqual(start.is_host, other.is_host);
-
 			one.client.Send(Networking_msgType.PlayerMove, new MessageBase_PlayerMove { rival_unique_id = "two", player_x = 1.5f, player_y = -2f, player_vel = new Vector3(1, 2, 3) });
 			one.client.Send(Networking_msgType.BallMove, new MessageBase_BallMove { rival_unique_id = "two", player_action_type = MessageBase_BallMove.BALL_ACTION_GOAL, player_ball_pos = new Vector3(4, 5, 6), player_ball_rot = new Quaternion(0, 1, 0, 0) });
 			one.client.Send(Networking_msgType.SendCommand, new MessageBase_SendCommand { rival_unique_id = "two", command = NetworkingManager.COMMAND_SMILEY_2 });
-			two.client.Send(Networking_msgType.SendShoot, new MessageBase_SendShoot { rival_unique_id = "one", strBallRecordPosRot = "p", strBallRecordSpeed = "s", iIndex = 2, iCount = 1, iTotal = 5, goalkeeper_x = -1.25f });
 
 			MessageBase_PlayerMove move = two.Read<MessageBase_PlayerMove>(Networking_msgType.PlayerMove);
 			Assert.Equal(new[] { 1.5f, -2f, 3f }, new[] { move.rival_x, move.rival_y, move.rival_vel.z });
 			MessageBase_BallMove ball = two.Read<MessageBase_BallMove>(Networking_msgType.BallMove);
 			Assert.Equal(new[] { 2f, 6f, 1f }, new[] { ball.rival_action_type, ball.rival_ball_pos.z, ball.rival_ball_rot.y });
 			Assert.Equal(NetworkingManager.COMMAND_SMILEY_2, two.Read<MessageBase_SendCommand>(Networking_msgType.SendCommand).command);
-			MessageBase_SendShoot shot = one.Read<MessageBase_SendShoot>(Networking_msgType.SendShoot);
-			Assert.Equal(new object[] { "p", "s", 2, 1, 5, -1.25f }, new object[] { shot.strBallRecordPosRot, shot.strBallRecordSpeed, shot.iIndex, shot.iCount, shot.iTotal, shot.goalkeeper_x });
 		}
 	}
 }

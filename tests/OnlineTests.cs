@@ -148,29 +148,66 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void TwoPlayersSeeEachOthersKicksAndSaveTheSameScore()
+	public void TheServerDroppingDuringAPausedMatchEndsItOnTheServerError()
 	{
 		using (Server server = new Server())
-		using (HostProcess one = new HostProcess())
-		using (HostProcess two = new HostProcess())
+		using (Play play = new Play())
 		{
-			HostProcess[] both = { one, two };
-			foreach (HostProcess host in both) host.WaitFor("STATE: Menu");
-			void Each(string command, string then) { foreach (HostProcess host in both) host.Send(command); foreach (HostProcess host in both) host.WaitFor(then); }
-			Each("click btn_online", "Connection ID");
-			Each("call OnlineManager OnGuestLogin", "OnLogin");
-			Each("call OnlineManager OnPlayerDone", "ShowLobby");
-			Each("call OnlineManager OnStartMatch", "GameController DoStart: online");
-			Each("click btn_hide", "HideClick");
-			for (int i = 1; i <= GameController.KICK_COUNT; i++)
-				Each(i % 2 == 0 ? "swipe 640 100 900 300" : "swipe 640 100 380 300", "Rival kick " + i + ":");
-			foreach (HostProcess host in both) host.WaitFor("UpdateLobby");
+			GuestToLobby(play);
+			Peer rival = new Peer(play, "rival");
+			play.Run("call OnlineManager OnStartMatch");
+			rival.client.Send(Networking_msgType.StartMatch, new MessageBase_StartMatch { unique_id = "rival", room_id = 1 });
+			play.Until(() => play.Main.m_GameScene.activeSelf, "the match");
+			play.Run("click btn_hide");
+			play.Run("click btn_pause");
+			server.Dispose();
+			play.Until(() => Shown(play.Online.m_ServerError), "the server error");
+			Assert.False(Shown(play.Online.m_Rank));
+			Assert.Equal(1f, Time.timeScale);
+		}
+	}
 
-			string[] saved = both.Select(h => h.Output.Split('\n').Single(l => l.StartsWith("DoSaveMatch:")).Trim()).ToArray();
-			string[] score = saved[0].Split(' ');
-			Assert.Equal("DoSaveMatch: " + score[2] + " " + score[1], saved[1]);
-			foreach (HostProcess host in both)
-				for (int i = 0; i < GameController.KICK_COUNT; i++) Assert.Contains("OnSendShoot: " + i + " of 5", host.Output);
+	[Fact]
+	public void TwoPlayersSeeEachOthersKicksAndTheWinnerAndTheLoserSaveTheirOwnSides()
+	{
+		using (new Server())
+		using (Play play = new Play())
+		using (HostProcess rival = new HostProcess())
+		{
+			GuestToLobby(play);
+			rival.WaitFor("STATE: Menu");
+			foreach (string[] step in new[] { new[] { "click btn_online", "Connection ID" }, new[] { "call OnlineManager OnGuestLogin", "OnLogin" }, new[] { "call OnlineManager OnPlayerDone", "ShowLobby" } })
+			{
+				rival.Send(step[0]);
+				rival.WaitFor(step[1]);
+			}
+			rival.Send("call OnlineManager OnStartMatch");
+			rival.WaitFor("DoStartMatch");
+			play.Run("call OnlineManager OnStartMatch");
+			play.Until(() => play.Main.m_GameScene.activeSelf, "the match");
+			rival.WaitFor("GameController DoStart: online");
+			rival.Send("click btn_hide");
+
+			// The rival kicks wide each time, once its game has replayed the player's last kick.
+			play.PlayMatch(i =>
+			{
+				if (i > 0) rival.WaitFor("Rival kick " + i + ":");
+				rival.Send("swipe 640 100 1280 300");
+			});
+			play.Until(() => play.Log.Contains("UpdateLobby"), "the saved match");
+			Assert.Contains("DoSaveMatch: 5 0", play.Log);
+			Assert.Equal("1", play.Online.m_WinText.text);
+			Assert.True(play.Main.m_MusicSource.isPlaying);
+			rival.WaitFor("UpdateLobby");
+			rival.Send("look");
+			rival.WaitFor("m_LostText:");
+			Assert.Contains("DoSaveMatch: 0 5", rival.Output);
+			Assert.Contains("m_LostText: 1", rival.Output);
+			for (int i = 0; i < GameController.KICK_COUNT; i++)
+			{
+				Assert.Contains("OnSendShoot: " + i + " of 5", play.Log);
+				Assert.Contains("OnSendShoot: " + i + " of 5", rival.Output);
+			}
 		}
 	}
 

@@ -75,14 +75,16 @@ public sealed class Play : IDisposable
 	public string Label(string name) { return Find(name).GetComponent<UILabel>().text; }
 	public string Sprite(string name) { return Find(name).GetComponent<UISprite>().spriteName; }
 
-	// Plays the match in GameScene by swipes, up and to the right of the keeper's side.
-	public GameController PlayMatch()
+	// Plays the match in GameScene by swipes, up and to the right of the keeper's side; beforeKick
+	// runs before each of the player's kicks with the number of kicks taken.
+	public GameController PlayMatch(Action<int> beforeKick = null)
 	{
 		GameController game = Main.m_GameController;
 		Until(() => Main.m_GameScene.activeSelf, "the match");
 		if (Find("tutorial_popup")) Run("click btn_hide");
 		for (int i = game.iMyKicks; i < GameController.KICK_COUNT; i++)
 		{
+			beforeKick?.Invoke(i);
 			Run(game.goalkeeper_x < 0 ? "swipe 640 100 900 300" : "swipe 640 100 380 300");
 			Until(() => game.iRivalKicks > i, "kick " + (i + 1));
 		}

@@ -78,10 +78,12 @@ public class GameServer
 		new Thread(Accept) { IsBackground = true }.Start();
 	}
 
+	// The server going down: its listeners close and its players' connections drop.
 	public void Stop()
 	{
 		http.Close();
 		tcp.Stop();
+		lock (users) foreach (User user in users.Values) user.conn?.Disconnect();
 	}
 
 	void ServeHttp()
