@@ -55,7 +55,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// One command: click NAME, call NAME METHOD, swipe X1 Y1 X2 Y2, wait SECONDS, look, quit.
+	/// One command: click NAME, call NAME METHOD, swipe X1 Y1 X2 Y2, scroll VALUE, wait SECONDS, look,
+	/// quit.
 	/// Returns false on quit.
 	/// </summary>
 	public static bool Run(string command)
@@ -79,6 +80,11 @@ public static class Program
 				EngineLoop.Frame(0.02f);
 				Input.Release(to);
 				return true;
+			case "scroll":
+				GameObject bar = GameObject.Find("m_Scrollbar");
+				if (bar == null) Console.WriteLine("No active object: " + command);
+				else bar.GetComponent<UnityEngine.UI.Scrollbar>().value = float.Parse(words[1], CultureInfo.InvariantCulture);
+				return true;
 			case "wait":
 				fWaitUntil = (float)clock.Elapsed.TotalSeconds + float.Parse(words[1], CultureInfo.InvariantCulture);
 				return true;
@@ -86,7 +92,8 @@ public static class Program
 				foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Component>().Select(c => c.gameObject).Distinct())
 				{
 					string shown = go.GetComponent<UILabel>()?.text ?? go.GetComponent<UISprite>()?.spriteName
-						?? go.GetComponent<UnityEngine.UI.Text>()?.text ?? go.GetComponent<UnityEngine.UI.Image>()?.sprite?.name;
+						?? go.GetComponent<UnityEngine.UI.Text>()?.text ?? go.GetComponent<UnityEngine.UI.Image>()?.sprite?.name
+						?? go.GetComponent<RectTransform>()?.anchoredPosition.ToString();
 					if (!string.IsNullOrEmpty(shown)) Console.WriteLine(go.name + ": " + shown);
 				}
 				return true;

@@ -156,6 +156,9 @@ public static class Scenes
 	const string ONLINE_TEXTS =
 		"m_LoginBannerText=LOGIN;m_GuestLoginText=Play as Guest;m_FacebookLoginText=Login with Facebook;m_LoadingText=Connecting...;" +
 		"m_ServerErrorTitleText=CONNECTION ERROR;m_FacebookErrorTitleText=FACEBOOK ERROR;m_UpdateErrorTitleText=NEW VERSION;m_UpdateButtonText=UPDATE NOW;" +
+		"m_ServerErrorDescText=Please check your internet connection and try again.;" +
+		"m_FacebookErrorDescText=Could not connect to your Facebook account. Please check your Facebook settings and allow access.;" +
+		"m_UpdateErrorDescText=Please update the game to the latest version!;" +
 		"m_CharacterDoneText=OK;m_StartButtonText=START MATCH;m_FacebookConnectText=Connect Facebook;m_TopTitleText=TOP 10;" +
 		"m_WinTitleText=W;m_LostTitleText=L;m_DrawTitleText=D;m_AdvTitleText=A";
 
@@ -193,6 +196,7 @@ public static class Scenes
 			}
 		}
 		objects["m_PanelContent"].AddComponent<RectTransform>();
+		online.m_Scrollbar.onValueChanged += value => online.Scrollbar_ValueChanged();
 		foreach (string[] pair in ONLINE_TEXTS.Split(';').Select(t => t.Split('='))) objects[pair[0]].GetComponent<Text>().text = pair[1];
 
 		foreach (string group in ONLINE_PARENTS.Split(';'))

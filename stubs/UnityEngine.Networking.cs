@@ -208,9 +208,5 @@ namespace UnityEngine.Networking
 
 namespace UnityEngine.Networking.NetworkSystem
 {
-	public class ErrorMessage : MessageBase
-	{
-		public int errorCode;
-		public override void Deserialize(NetworkReader reader) { errorCode = reader.ReadInt32(); }
-	}
+	public class ErrorMessage : MessageBase { }
 }

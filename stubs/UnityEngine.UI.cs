@@ -1,5 +1,7 @@
 // Stand-in for Unity's uGUI components (UnityEngine.UI): the texts, images and scrollbar that
 // OnlineManager fills. Nothing is drawn; the host's "look" prints what they hold.
+using System;
+
 namespace UnityEngine.UI
 {
 	public class Text : MonoBehaviour
@@ -19,6 +21,10 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : MonoBehaviour
 	{
-		public float value;
+		float fValue;
+
+		// On Value Changed, as the scene wires it: setting the value calls it, as a drag does.
+		public event Action<float> onValueChanged;
+		public float value { get { return fValue; } set { fValue = value; onValueChanged?.Invoke(value); } }
 	}
 }

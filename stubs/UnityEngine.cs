@@ -88,7 +88,9 @@ namespace UnityEngine
 		// Calls the named method, private too, on each component that has it.
 		public void SendMessage(string methodName)
 		{
-			foreach (Component c in components.ToArray()) EngineLoop.Call(c, methodName);
+			bool bReceived = false;
+			foreach (Component c in components.ToArray()) bReceived |= EngineLoop.Call(c, methodName);
+			if (!bReceived) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 
 		// Active objects only; the one made first wins.
@@ -210,7 +212,8 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour mb) { return mb && mb.enabled && mb.gameObject.activeInHierarchy; }
 
-		internal static void Call(object target, string method)
+		// False when the target has no such method.
+		internal static bool Call(object target, string method)
 		{
 			Type type = target.GetType();
 			if (!methods.TryGetValue((type, method), out MethodInfo m))
@@ -223,6 +226,7 @@ namespace UnityEngine
 			{
 				if (m.Invoke(target, null) is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine);
 			});
+			return m != null;
 		}
 
 		// As in Unity, an exception in a script is logged and the game goes on.
@@ -331,12 +335,11 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() { File.WriteAllLines(FilePath, Values.Select(p => p.Key + "=" + p.Value)); }
 		internal static void Reload() { values = null; }
 	}
 
-	public enum SystemLanguage { English, Japanese, Turkish, German, French, Spanish, Italian, Portuguese, Russian, Korean, Chinese, Unknown }
+	public enum SystemLanguage { English, Japanese, Turkish, Unknown }
 
 	public static class Application
 	{
@@ -360,7 +363,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rnd = new System.Random();
-		public static void InitState(int seed) { rnd = new System.Random(seed); }
 		public static int Range(int min, int max) { return min < max ? rnd.Next(min, max) : min; }
 		public static float Range(float min, float max) { return min + (float)(rnd.Next() / (double)(int.MaxValue - 1)) * (max - min); }
 	}
@@ -420,7 +422,7 @@ namespace UnityEngine
 
 	public enum FontStyle { Normal, Bold }
 	public enum VerticalWrapMode { Truncate, Overflow }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleRight, LowerCenter }
 
 	// An orthographic camera at its transform's position.
 	public class Camera : Behaviour
@@ -451,6 +453,7 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3

@@ -39,8 +39,7 @@ public class OnlineTests
 			Assert.Equal("flags/US", online.imgFlag.sprite.name);
 			Assert.Equal("23", play.Net.strMyCharacter);
 			Assert.True(online.m_Button_FacebookConnect.activeInHierarchy);
-			online.m_Scrollbar.value = 0.5f;
-			play.Run("call OnlineManager Scrollbar_ValueChanged");
+			play.Run("scroll 0.5");
 			Assert.Equal(500f, online.m_PanelContent.GetComponent<RectTransform>().anchoredPosition.y);
 
 			int mark = play.Log.Length;
