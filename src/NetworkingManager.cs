@@ -122,6 +122,14 @@ public class NetworkingManager : MonoBehaviour
                     Debug.Log("Server: "+strServer);
                     DoConnect();
                 }
+                else 
+                {
+                    m_OnlineManager.ShowServerError();
+                }
+            }
+            else 
+            {
+                m_OnlineManager.ShowServerError();
             }
         }
         else 

@@ -188,6 +188,15 @@ public class OnlineManager : MonoBehaviour
 		DoLocalization();
 	}
 	
+	// Each load of Menu makes a new OnlineManager, so the old one's handlers go with it.
+	void OnDestroy()
+	{
+		SPFacebook.OnInitCompleteAction -= OnInit;
+		SPFacebook.OnFocusChangedAction -= OnFocusChanged;
+		SPFacebook.OnAuthCompleteAction -= OnAuth;
+		SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
+	}
+	
 	private void OnInit() {
 		if(Singleton<SPFacebook>.instance.IsLoggedIn) {
 			Debug.Log("Facebook already login");
@@ -204,6 +213,9 @@ public class OnlineManager : MonoBehaviour
 		if(Singleton<SPFacebook>.instance.IsLoggedIn) {
 			Debug.Log("Facebook login ok!");
 			
+			// One handler for each request: OnUserDataLoaded removes itself after the reply.
+			SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
+			SPFacebook.OnUserDataRequestCompleteAction += OnUserDataLoaded;
 			Singleton<SPFacebook>.instance.LoadUserData();
 		} else {
 			Debug.Log("Failed to log in");
@@ -212,8 +224,8 @@ public class OnlineManager : MonoBehaviour
 	}
     
 	private void OnUserDataLoaded(FB_Result result) {
-		// This handler removes itself after the first reply, so it runs once for the subscription
-		// made in Awake.
+		// This handler removes itself after each reply, and OnAuth adds it again before the next
+		// request.
 		SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
   	
 		if(result.IsSucceeded) {

@@ -102,7 +102,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject child in all.Where(g => g.transform.parent == transform).ToList()) child.DestroyTree();
 			bDestroyed = true;
-			foreach (Component c in components) c.bDestroyed = true;
+			foreach (Component c in components) { c.bDestroyed = true; EngineLoop.Call(c, "OnDestroy"); }
 			all.Remove(this);
 		}
 	}

@@ -51,6 +51,7 @@ public class CupTests
 
 			play.Run("click btn_next");
 			play.Frames(2);
+			Assert.Single(SPFacebook.OnAuthCompleteAction.GetInvocationList(), d => d.Target is OnlineManager);
 			Types.Team me = m.m_MyTeam;
 			Assert.Equal(new[] { 5, game.iRivalGoals }, new[] { me.gf, me.ga });
 			Assert.Equal(game.iRivalGoals < 5 ? 1 : 0, me.win);

@@ -217,16 +217,23 @@ public class OnlineTests
 		using (Play play = new Play())
 		{
 			Environment.SetEnvironmentVariable("GAME_VERSION", "0.9");
+			Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", "42|Ann Lee");
 			try
 			{
-				LogIn(play, "OnGuestLogin");
+				LogIn(play, "OnFacebookLogin");
 				play.Until(() => Shown(play.Online.m_UpdateError), "the update panel");
 				play.Run("call OnlineManager DoUpdate");
 				Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.selleria.OnlineFreekickChallenge", play.Log);
+				Environment.SetEnvironmentVariable("GAME_VERSION", null);
+				play.Run("call OnlineManager OnButtonBack");
+				play.Until(() => play.Main.m_MenuScene.activeSelf, "the title menu");
+				LogIn(play, "OnFacebookLogin");
+				play.Until(() => Shown(play.Online.m_Character), "a second Facebook sign-in's character setup");
 			}
 			finally
 			{
 				Environment.SetEnvironmentVariable("GAME_VERSION", null);
+				Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", null);
 			}
 			server.Dispose();
 			play.Restart();
