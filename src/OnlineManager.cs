@@ -155,9 +155,9 @@ public class OnlineManager : MonoBehaviour
 				
 				if (_instance == null)
                 {
-     		        GameObject OnlineManager = new GameObject( "Online Manager" );
-	                _instance = OnlineManager.AddComponent<OnlineManager>();
-                    DontDestroyOnLoad( OnlineManager );
+     		        GameObject container = new GameObject( "Online Manager" );
+	                _instance = container.AddComponent<OnlineManager>();
+                    DontDestroyOnLoad( container );
                 }
 		 	}
             return _instance;
@@ -839,7 +839,7 @@ public class OnlineManager : MonoBehaviour
 		m_MyRankText.text = strRank + NetworkingManager.Instance.strMyRank;
 					
 		m_Player1NameText.text = m_MyNameText.text;
-		m_Player1RankText.text = m_MyRankText.text;;
+		m_Player1RankText.text = m_MyRankText.text;
 		
 		m_PointsText.text = strPoints + NetworkingManager.Instance.strPoints;
 		
@@ -1029,7 +1029,7 @@ public class OnlineManager : MonoBehaviour
 		{
      		string imageUrl = "https://graph.facebook.com/" + NetworkingManager.Instance.strRivalFacebookId + "/picture?width=100&height=100";
 			
-			Loader.LoadWebTexture( imageUrl, OnSquareImageLoaded2 );	
+			Loader.LoadWebTexture( imageUrl, OnRivalSquareImageLoaded );	
 		}
 		else
 		{
@@ -1037,7 +1037,7 @@ public class OnlineManager : MonoBehaviour
 		}
 	}
 	
-	private void OnSquareImageLoaded2(Texture2D image) {
+	private void OnRivalSquareImageLoaded(Texture2D image) {
 		// The same destroyed-object check as for the player's own picture, because this download
 		// can also finish after leaving the screen.
 		if (this == null)
@@ -1208,8 +1208,8 @@ public class OnlineManager : MonoBehaviour
 		string bodyTexture = Constants.online_uniforms[iBodyIndex];
 		
 		// The uniform texture is applied to the first material slot of the player renderer.
-		Material headMaterial = player_renderer.materials[0];
-		headMaterial.mainTexture = (Texture2D) Resources.Load(bodyTexture);
+		Material bodyMaterial = player_renderer.materials[0];
+		bodyMaterial.mainTexture = (Texture2D) Resources.Load(bodyTexture);
 	}
 	
 	public void OnBodyNext()
