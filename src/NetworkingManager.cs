@@ -239,12 +239,10 @@ public class NetworkingManager : MonoBehaviour
         int iLost=msg.lost;
         int iDraw=msg.draw;
         int iCurrentPoint=msg.current_point;
-        int iTotalPoint=msg.total_point;
         int iGoalsFor=msg.goals_for;
         int iGoalsAgainst=msg.goals_against;
         int iRank=msg.rank;
         string strTopList=msg.top_list;
-        int iActiveUserCount=msg.active_user_count;
         string strResponseUniqueId=msg.response_unique_id;
 
         if (strUserName.IndexOf("|")>0) 
@@ -416,8 +414,7 @@ public class NetworkingManager : MonoBehaviour
     {
         Debug.Log("DoLogin");
 
-        int deviceType=0;
-        deviceType=Constants.ANDROID;
+        int deviceType=Constants.ANDROID;
         Debug.Log("Device Type: "+deviceType);
         strMyDeviceType=string.Empty+deviceType;
 
@@ -434,8 +431,7 @@ public class NetworkingManager : MonoBehaviour
     {
         Debug.Log("DoFacebookLogin");
 
-        int deviceType=0;
-        deviceType=Constants.ANDROID;
+        int deviceType=Constants.ANDROID;
         Debug.Log("Device Type: "+deviceType);
         strMyDeviceType=string.Empty+deviceType;
 
