@@ -213,9 +213,6 @@ public class OnlineManager : MonoBehaviour
 		if(Singleton<SPFacebook>.instance.IsLoggedIn) {
 			Debug.Log("Facebook login ok!");
 			
-			// One handler for each request: OnUserDataLoaded removes itself after the reply.
-			SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
-			SPFacebook.OnUserDataRequestCompleteAction += OnUserDataLoaded;
 			Singleton<SPFacebook>.instance.LoadUserData();
 		} else {
 			Debug.Log("Failed to log in");
@@ -224,9 +221,6 @@ public class OnlineManager : MonoBehaviour
 	}
     
 	private void OnUserDataLoaded(FB_Result result) {
-		// This handler removes itself after each reply, and OnAuth adds it again before the next
-		// request.
-		SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
   	
 		if(result.IsSucceeded) {
   			Debug.Log("User data loaded" );
